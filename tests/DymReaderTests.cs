@@ -79,6 +79,20 @@ namespace DrawResultsDynamics.Tests
         }
 
         [Fact]
+        public void ModeShapesFillTheLastModeWhenARowFitsOneRecord()
+        {
+            DymReader reader = Open(2, 4, 5);
+            foreach (int lc in new[] { 0, 2 })
+            {
+                DataTable shapes = reader.ReadModeShapes(lc);
+                Assert.Equal(6, shapes.Columns.Count);
+                foreach (DataRow row in shapes.Rows)
+                    Assert.DoesNotContain(DBNull.Value, row.ItemArray);
+                Assert.Equal(lc + 0.054, Cell(shapes, 3, 5), 4);
+            }
+        }
+
+        [Fact]
         public void MetricUnitsScaleElevationForceAndMoment()
         {
             DymReader reader = Open();

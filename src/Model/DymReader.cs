@@ -618,7 +618,7 @@ namespace DrawResultsDynamics.Model
                     // ReadModesInfo multiplies every value by this one factor.
                     conversion = FT_TO_M;
                 }
-                ReadModesInfo(startRec, numCols, dtModeShapes, conversion);
+                ReadModesInfo(startRec, numCols + 1, dtModeShapes, conversion);
                 return dtModeShapes;
             }
             catch (Exception e)
@@ -658,7 +658,7 @@ namespace DrawResultsDynamics.Model
                 {
                     conversion = FT_TO_M;
                 }
-                ReadModesInfo(startRec, numCols, dtModeShapes, conversion);
+                ReadModesInfo(startRec, numCols + 1, dtModeShapes, conversion);
                 return dtModeShapes;
             }
             catch (Exception e)
