@@ -35,7 +35,10 @@ namespace DrawResultsDynamics
             this.lblLoading = new System.Windows.Forms.Label();
             this.dgvResults = new System.Windows.Forms.DataGridView();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+            this.picResults = new System.Windows.Forms.PictureBox();
+            this.btnSave = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvResults)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picResults)).BeginInit();
             this.SuspendLayout();
             // 
             // btnOpen
@@ -115,11 +118,37 @@ namespace DrawResultsDynamics
             this.openFileDialog1.FileName = "DYNAMIC.BIN";
             this.openFileDialog1.Filter = "DYNAMIC.BIN|DYNAMIC.BIN|All files|*.*";
             // 
+            // picResults
+            // 
+            this.picResults.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.picResults.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.picResults.Location = new System.Drawing.Point(498, 64);
+            this.picResults.Name = "picResults";
+            this.picResults.Size = new System.Drawing.Size(474, 485);
+            this.picResults.TabIndex = 6;
+            this.picResults.TabStop = false;
+            this.picResults.Resize += new System.EventHandler(this.DrawResults);
+            // 
+            // btnSave
+            // 
+            this.btnSave.Enabled = false;
+            this.btnSave.Location = new System.Drawing.Point(681, 12);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new System.Drawing.Size(75, 23);
+            this.btnSave.TabIndex = 7;
+            this.btnSave.Text = "Save";
+            this.btnSave.UseVisualStyleBackColor = true;
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
+            // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(984, 561);
+            this.Controls.Add(this.btnSave);
+            this.Controls.Add(this.picResults);
             this.Controls.Add(this.dgvResults);
             this.Controls.Add(this.lblLoading);
             this.Controls.Add(this.cboUnits);
@@ -130,6 +159,7 @@ namespace DrawResultsDynamics
             this.Text = "Draw Results Dynamics";
             this.Load += new System.EventHandler(this.MainForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvResults)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picResults)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -144,5 +174,7 @@ namespace DrawResultsDynamics
         private System.Windows.Forms.Label lblLoading;
         private System.Windows.Forms.DataGridView dgvResults;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
+        private System.Windows.Forms.PictureBox picResults;
+        private System.Windows.Forms.Button btnSave;
     }
 }
