@@ -57,9 +57,9 @@ namespace DrawResultsDynamics
                 return;
             }
             cboLoadCondition.Items.Clear();
-            cboLoadCondition.Items.Add(reader.GetLoadContitionTitle(0));
-            for (int lc = 1; lc <= reader.GetNumberOfLodCond(); lc++)
-                cboLoadCondition.Items.Add(reader.GetLoadContitionTitle(lc).Trim());
+            cboLoadCondition.Items.Add(reader.GetLoadConditionTitle(0));
+            for (int lc = 1; lc <= reader.GetNumberOfLoadCond(); lc++)
+                cboLoadCondition.Items.Add(reader.GetLoadConditionTitle(lc).Trim());
             cboLoadCondition.SelectedIndex = 0;
         }
 

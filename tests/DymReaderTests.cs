@@ -33,11 +33,11 @@ namespace DrawResultsDynamics.Tests
         public void LoadConditionsAbove26ComeThroughTheOverflowChain()
         {
             DymReader reader = Open(50);
-            Assert.Equal(50, reader.GetNumberOfLodCond());
-            Assert.StartsWith("LOAD CONDITION 26:", reader.GetLoadContitionTitle(26));
-            Assert.StartsWith("LOAD CONDITION 27:", reader.GetLoadContitionTitle(27));
-            Assert.StartsWith("LOAD CONDITION 45:", reader.GetLoadContitionTitle(45));
-            Assert.StartsWith("LOAD CONDITION 46:", reader.GetLoadContitionTitle(46));
+            Assert.Equal(50, reader.GetNumberOfLoadCond());
+            Assert.StartsWith("LOAD CONDITION 26:", reader.GetLoadConditionTitle(26));
+            Assert.StartsWith("LOAD CONDITION 27:", reader.GetLoadConditionTitle(27));
+            Assert.StartsWith("LOAD CONDITION 45:", reader.GetLoadConditionTitle(45));
+            Assert.StartsWith("LOAD CONDITION 46:", reader.GetLoadConditionTitle(46));
             Assert.Equal(28011, Cell(reader.ReadMastMoments(28), 0, 1));
         }
 

@@ -245,7 +245,7 @@ namespace DrawResultsDynamics.Model
             {
                 ptr = GetLoadConditionPtr(lc);
                 // Header at byte 60 of record ptr + 11. The second int is passed as the starting
-                // record, and ReadByinaryData walks backwards from it.
+                // record, and ReadBinaryData walks backwards from it.
                 reader.BaseStream.Seek((ptr + 10) * 80 + 60, SeekOrigin.Begin);//
                 startRec = reader.ReadInt32();
                 numLevels = reader.ReadInt32();
@@ -270,7 +270,7 @@ namespace DrawResultsDynamics.Model
                     conversion[2] = KIP_TO_KN;
                     conversion[3] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtGuyTensions, conversion);
+                ReadBinaryData(numLevels, startRec, dtGuyTensions, conversion);
                 return dtGuyTensions;
             }
             catch (Exception e)
@@ -310,7 +310,7 @@ namespace DrawResultsDynamics.Model
                     conversion[2] = KIP_TO_KN;
                     conversion[3] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtGuyTensions, conversion);
+                ReadBinaryData(numLevels, startRec, dtGuyTensions, conversion);
                 return dtGuyTensions;
             }
             catch (Exception e)
@@ -365,7 +365,7 @@ namespace DrawResultsDynamics.Model
                     conversion[4] = KIPft_TO_KNm;
                     conversion[5] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastMoments, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastMoments, conversion);
                 return dtMastMoments;
             }
             catch (Exception e)
@@ -406,7 +406,7 @@ namespace DrawResultsDynamics.Model
                     conversion[4] = KIPft_TO_KNm;
                     conversion[5] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastMoments, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastMoments, conversion);
                 return dtMastMoments;
             }
             catch (Exception e)
@@ -449,7 +449,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 1; i < 5; i++)
                         conversion[i] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastShears, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastShears, conversion);
                 return dtMastShears;
             }
             catch (Exception e)
@@ -488,7 +488,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 1; i < 5; i++)
                         conversion[i] = KIP_TO_KN;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastShears, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastShears, conversion);
                 return dtMastShears;
             }
             catch (Exception e)
@@ -532,7 +532,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 0; i < 5; i++)
                         conversion[i] = FT_TO_M;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastDeflections, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastDeflections, conversion);
                 return dtMastDeflections;
             }
             catch (Exception e)
@@ -571,7 +571,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 0; i < 5; i++)
                         conversion[i] = FT_TO_M;
                 }
-                ReadByinaryData(numLevels, startRec, dtMastDeflections, conversion);
+                ReadBinaryData(numLevels, startRec, dtMastDeflections, conversion);
                 return dtMastDeflections;
             }
             catch (Exception e)
@@ -736,7 +736,7 @@ namespace DrawResultsDynamics.Model
         /// Eight link bytes plus nine doubles fill a record, so at most nine columns fit. conv
         /// needs at least as many entries as the table has columns.
         /// </summary>
-        private void ReadByinaryData(int bak, int fwd, DataTable table, float[] conv)
+        private void ReadBinaryData(int bak, int fwd, DataTable table, float[] conv)
         {
             try
             {
@@ -815,7 +815,7 @@ namespace DrawResultsDynamics.Model
         /// characters of record COMPMK, decoded with the reader's default UTF-8 encoding and not
         /// trimmed, so any padding stays in the string.
         /// </summary>
-        public string GetLoadContitionTitle(int lc)
+        public string GetLoadConditionTitle(int lc)
         {
             int COMPMK = 0;
             char[] chars = new char[80];
@@ -884,7 +884,7 @@ namespace DrawResultsDynamics.Model
             }
             return COMPMK;
         }
-        public int GetNumberOfLodCond()
+        public int GetNumberOfLoadCond()
         {
             // The condition count is the int that follows the guy record number at byte 88.
             reader.BaseStream.Seek(92, SeekOrigin.Begin);
