@@ -25,8 +25,7 @@ namespace DrawResultsDynamics
                 SummaryFile = args[1];
                 ResultsImagesFile = args[2];
             }
-           MainForm frmMainForm = new MainForm(outpath, SummaryFile, ResultsImagesFile);
-            Application.Run(frmMainForm);
+            Application.Run(new MainForm(outpath, SummaryFile, ResultsImagesFile));
         }
     }
 }

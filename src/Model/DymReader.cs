@@ -237,7 +237,6 @@ namespace DrawResultsDynamics.Model
         public DataTable ReadIndivGuyTensions(int lc)
         {
             int numLevels = 0;
-            int lboffset = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[4];//0 elevation; 1 angle; 2 initial tension; 3 final tension
@@ -329,7 +328,6 @@ namespace DrawResultsDynamics.Model
         public DataTable ReadIndivMastMoments(int lc)
         {
             int numLevels = 0;
-            int lboffset = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[6];//0 for elevation; 1,2,3,4,5
@@ -460,7 +458,6 @@ namespace DrawResultsDynamics.Model
         public DataTable ReadIndivMastShears(int lc)
         {
             int numLevels = 0;
-            int lboffset = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
@@ -544,7 +541,6 @@ namespace DrawResultsDynamics.Model
         public DataTable ReadIndivMastDeflections(int lc)
         {
             int numLevels = 0;
-            int lboffset = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
@@ -588,7 +584,6 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaximumModeShapes()
         {
-            int numLevels = 0;
             int numCols = 0;
             int startRec;
             float conversion = 0;
@@ -598,7 +593,7 @@ namespace DrawResultsDynamics.Model
                 // This header has three ints. The first is read and discarded so that startRec and
                 // numCols line up.
                 reader.BaseStream.Seek(560, SeekOrigin.Begin);
-                i = reader.ReadInt32();//not sure what this is for
+                reader.ReadInt32();//not sure what this is for
                 startRec = reader.ReadInt32();
                 numCols = reader.ReadInt32();
                 DataTable dtModeShapes = new DataTable();
@@ -628,9 +623,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivModeShapes(int lc)
         {
-            int numLevels = 0;
             int numCols = 0;
-            int lboffset = 0;
             int startRec;
             int ptr;
             float conversion = 0;
@@ -641,7 +634,7 @@ namespace DrawResultsDynamics.Model
                 // The mode shape header starts record ptr + 11 at byte 0, in the same three-int
                 // layout as the maximum header.
                 reader.BaseStream.Seek((ptr + 10) * 80, SeekOrigin.Begin);
-                i = reader.ReadInt32();//not sure what this is for
+                reader.ReadInt32();//not sure what this is for
                 startRec = reader.ReadInt32();
                 numCols = reader.ReadInt32();
                 DataTable dtModeShapes = new DataTable();
@@ -740,7 +733,6 @@ namespace DrawResultsDynamics.Model
         {
             try
             {
-                double value = 0;
                 while (bak > 0)
                 {
                     reader.BaseStream.Seek((bak - 1) * 80, SeekOrigin.Begin);
@@ -749,8 +741,7 @@ namespace DrawResultsDynamics.Model
                     DataRow r = table.NewRow();
                     for (int i = 0; i < table.Columns.Count; i++)
                     {
-                        value = reader.ReadDouble();
-                        r[i] = value * conv[i];
+                        r[i] = reader.ReadDouble() * conv[i];
                     }
                     table.Rows.Add(r);
                 }
@@ -796,7 +787,7 @@ namespace DrawResultsDynamics.Model
                     }
                     else
                     {
-                        cols = reader.ReadInt32();
+                        reader.ReadInt32();
                         cols = reader.ReadInt32();
                     }
                     for (j = startpos; j < startpos + cols; j++)
@@ -818,7 +809,6 @@ namespace DrawResultsDynamics.Model
         public string GetLoadConditionTitle(int lc)
         {
             int COMPMK = 0;
-            char[] chars = new char[80];
             if (lc == 0)//maximum
                 return "Maximum";
             COMPMK = GetLoadConditionPtr(lc);
