@@ -161,13 +161,13 @@ namespace DrawResultsDynamics.Model
                 {
                     DataRow r = dtLegLoadsFaceShear.NewRow();
                     reader.BaseStream.Seek((i - 1) * 80 + 8, SeekOrigin.Begin);//elevation
-                    r[0] = (float)reader.ReadSingle() * conversion[0];
+                    r[0] = reader.ReadSingle() * conversion[0];
                     reader.BaseStream.Seek((i - 1) * 80 + 28, SeekOrigin.Begin);//compression
-                    r[1] = (float)reader.ReadSingle() * conversion[1];
+                    r[1] = reader.ReadSingle() * conversion[1];
                     reader.BaseStream.Seek((i - 1) * 80 + 24, SeekOrigin.Begin);//tension
-                    r[2] = (float)reader.ReadSingle() * conversion[1];
+                    r[2] = reader.ReadSingle() * conversion[1];
                     reader.BaseStream.Seek((i - 1) * 80 + 40, SeekOrigin.Begin);//face shear
-                    r[3] = (float)reader.ReadSingle() * conversion[1];
+                    r[3] = reader.ReadSingle() * conversion[1];
                     dtLegLoadsFaceShear.Rows.Add(r);
                 }
                 return dtLegLoadsFaceShear;
@@ -210,13 +210,13 @@ namespace DrawResultsDynamics.Model
                 {
                     DataRow r = dtLegLoadsFaceShear.NewRow();
                     reader.BaseStream.Seek((i - 1) * 80 + 4, SeekOrigin.Begin);//elevation
-                    r[0] = (float)reader.ReadSingle() * conversion[0];
+                    r[0] = reader.ReadSingle() * conversion[0];
                     reader.BaseStream.Seek((i - 1) * 80 + 24, SeekOrigin.Begin);//compression
-                    r[1] = (float)reader.ReadSingle() * conversion[1];
+                    r[1] = reader.ReadSingle() * conversion[1];
                     reader.BaseStream.Seek((i - 1) * 80 + 20, SeekOrigin.Begin);//tension
-                    r[2] = (float)reader.ReadSingle() * conversion[1];
+                    r[2] = reader.ReadSingle() * conversion[1];
                     reader.BaseStream.Seek((i - 1) * 80 + 36, SeekOrigin.Begin);//face shear
-                    r[3] = (float)reader.ReadSingle() * conversion[1];
+                    r[3] = reader.ReadSingle() * conversion[1];
                     dtLegLoadsFaceShear.Rows.Add(r);
                 }
                 return dtLegLoadsFaceShear;
@@ -844,12 +844,12 @@ namespace DrawResultsDynamics.Model
             int NUM = 27;
             if (lc < NUM)
             {
-                reader.BaseStream.Seek((long)(160 + 4 * (lc - 1)), SeekOrigin.Begin);
+                reader.BaseStream.Seek(160 + 4 * (lc - 1), SeekOrigin.Begin);
                 COMPMK = reader.ReadInt32();
             }
             else
             {
-                reader.BaseStream.Seek((long)(240 + 4 * ((NUM - 20) - 1)), SeekOrigin.Begin);
+                reader.BaseStream.Seek(240 + 4 * ((NUM - 20) - 1), SeekOrigin.Begin);
                 MORECAXES = reader.ReadInt32();
                 // CUR is the highest condition in the current overflow record, 45 for the first
                 // one. Condition lc sits at byte 80 - 4 * (CUR - lc + 2); for example, lc 27 is at
@@ -860,14 +860,14 @@ namespace DrawResultsDynamics.Model
                 {
                     if (lc <= CUR)
                     {
-                        reader.BaseStream.Seek((long)(((MORECAXES - 1) * 80) + (80 - (4 * ((CUR - lc) + 1 + 1)))), SeekOrigin.Begin);
+                        reader.BaseStream.Seek(((MORECAXES - 1) * 80) + (80 - (4 * ((CUR - lc) + 1 + 1))), SeekOrigin.Begin);
                         COMPMK = reader.ReadInt32();
                         break;
                     }
                     else
                     {
                         CUR = CUR + 19;
-                        reader.BaseStream.Seek((long)(((MORECAXES - 1) * 80) + 76), SeekOrigin.Begin);   // Num 19 numbers in last slot
+                        reader.BaseStream.Seek(((MORECAXES - 1) * 80) + 76, SeekOrigin.Begin);   // Num 19 numbers in last slot
                         MORECAXES = reader.ReadInt32();
                     }
                 }
