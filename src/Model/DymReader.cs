@@ -127,7 +127,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivLegLoadsfaceShear(int lc)
         {
-            int numLevels = 0;
+            int endRec = 0;
             int lboffset = 0;
             int startRec;
             float[] conversion = new float[2];//0 if for elevation; 1 is for everything else
@@ -135,11 +135,11 @@ namespace DrawResultsDynamics.Model
             {
                 lboffset = GetLoadConditionPtr(lc);
                 // The header at the start of record ptr + 3 gives the first and last level record.
-                // Levels are consecutive records, so a startRec greater than numLevels gives an
+                // Levels are consecutive records, so a startRec greater than endRec gives an
                 // empty table.
                 reader.BaseStream.Seek((lboffset + 2) * 80, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtLegLoadsFaceShear = new DataTable();
                 dtLegLoadsFaceShear.Columns.Add("Elevation", typeof(float));
                 dtLegLoadsFaceShear.Columns.Add("Leg Comression", typeof(float));
@@ -157,7 +157,7 @@ namespace DrawResultsDynamics.Model
                 }
                 // Level records store singles with tension at byte 24 before compression at byte
                 // 28. The seeks put them back into column order.
-                for (int i = startRec; i <= numLevels; i++)
+                for (int i = startRec; i <= endRec; i++)
                 {
                     DataRow r = dtLegLoadsFaceShear.NewRow();
                     reader.BaseStream.Seek((i - 1) * 80 + 8, SeekOrigin.Begin);//elevation
@@ -179,7 +179,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaxLegLoadsfaceShear()
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             float[] conversion = new float[2];//0 if for elevation; 1 is for everything else
             try
@@ -189,7 +189,7 @@ namespace DrawResultsDynamics.Model
                 // instead of 8.
                 reader.BaseStream.Seek(128, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtLegLoadsFaceShear = new DataTable();
                 dtLegLoadsFaceShear.TableName = "Maximum Leg Loads & Face Shear";
                 dtLegLoadsFaceShear.Columns.Add("Elevation", typeof(float));
@@ -206,7 +206,7 @@ namespace DrawResultsDynamics.Model
                     conversion[0] = FT_TO_M;
                     conversion[1] = KIP_TO_KN;
                 }
-                for (int i = startRec; i <= numLevels; i++)
+                for (int i = startRec; i <= endRec; i++)
                 {
                     DataRow r = dtLegLoadsFaceShear.NewRow();
                     reader.BaseStream.Seek((i - 1) * 80 + 4, SeekOrigin.Begin);//elevation
@@ -236,7 +236,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivGuyTensions(int lc)
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[4];//0 elevation; 1 angle; 2 initial tension; 3 final tension
@@ -247,7 +247,7 @@ namespace DrawResultsDynamics.Model
                 // record, and ReadBinaryData walks backwards from it.
                 reader.BaseStream.Seek((ptr + 10) * 80 + 60, SeekOrigin.Begin);//
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtGuyTensions = new DataTable();
                 dtGuyTensions.TableName = "Guy Tensions";
                 dtGuyTensions.Columns.Add("Elevation", typeof(float));
@@ -269,7 +269,7 @@ namespace DrawResultsDynamics.Model
                     conversion[2] = KIP_TO_KN;
                     conversion[3] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtGuyTensions, conversion);
+                ReadBinaryData(endRec, startRec, dtGuyTensions, conversion);
                 return dtGuyTensions;
             }
             catch (Exception e)
@@ -279,7 +279,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaxGuyTensions()
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             float[] conversion = new float[4];//0 elevation; 1 angle; 2 initial tension; 3 final tension
             try
@@ -288,7 +288,7 @@ namespace DrawResultsDynamics.Model
                 // individual tensions.
                 reader.BaseStream.Seek(552, SeekOrigin.Begin);//
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtGuyTensions = new DataTable();
                 dtGuyTensions.TableName = "Maximum Guy Tensions";
                 dtGuyTensions.Columns.Add("Elevation", typeof(float));
@@ -309,7 +309,7 @@ namespace DrawResultsDynamics.Model
                     conversion[2] = KIP_TO_KN;
                     conversion[3] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtGuyTensions, conversion);
+                ReadBinaryData(endRec, startRec, dtGuyTensions, conversion);
                 return dtGuyTensions;
             }
             catch (Exception e)
@@ -327,7 +327,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivMastMoments(int lc)
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[6];//0 for elevation; 1,2,3,4,5
@@ -338,7 +338,7 @@ namespace DrawResultsDynamics.Model
                 // of the same record.
                 reader.BaseStream.Seek((ptr + 10) * 80 + 44, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastMoments = new DataTable();
                 dtMastMoments.TableName = "Momemnts";
                 dtMastMoments.Columns.Add("Elevation", typeof(float));
@@ -363,7 +363,7 @@ namespace DrawResultsDynamics.Model
                     conversion[4] = KIPft_TO_KNm;
                     conversion[5] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastMoments, conversion);
+                ReadBinaryData(endRec, startRec, dtMastMoments, conversion);
                 return dtMastMoments;
             }
             catch (Exception e)
@@ -373,7 +373,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaxMastMoments()
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             float[] conversion = new float[6];//0 for elevation; 1,2,3,4,5
             try
@@ -381,7 +381,7 @@ namespace DrawResultsDynamics.Model
                 // Maximum headers: moments at 536, shears at 544, deflections at 528.
                 reader.BaseStream.Seek(536, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastMoments = new DataTable();
                 dtMastMoments.TableName = "Maximum Moments";
                 dtMastMoments.Columns.Add("Elevation", typeof(float));
@@ -404,7 +404,7 @@ namespace DrawResultsDynamics.Model
                     conversion[4] = KIPft_TO_KNm;
                     conversion[5] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastMoments, conversion);
+                ReadBinaryData(endRec, startRec, dtMastMoments, conversion);
                 return dtMastMoments;
             }
             catch (Exception e)
@@ -421,14 +421,14 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaxMastShears()
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
             try
             {
                 reader.BaseStream.Seek(544, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastShears = new DataTable();
                 dtMastShears.TableName = "Maximum Shear";
                 dtMastShears.Columns.Add("Elevation", typeof(float));
@@ -447,7 +447,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 1; i < 5; i++)
                         conversion[i] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastShears, conversion);
+                ReadBinaryData(endRec, startRec, dtMastShears, conversion);
                 return dtMastShears;
             }
             catch (Exception e)
@@ -457,7 +457,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivMastShears(int lc)
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
@@ -466,7 +466,7 @@ namespace DrawResultsDynamics.Model
                 ptr = GetLoadConditionPtr(lc);
                 reader.BaseStream.Seek((ptr + 10) * 80 + 52, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastShears = new DataTable();
                 dtMastShears.TableName = "Shear";
                 dtMastShears.Columns.Add("Elevation", typeof(float));
@@ -485,7 +485,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 1; i < 5; i++)
                         conversion[i] = KIP_TO_KN;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastShears, conversion);
+                ReadBinaryData(endRec, startRec, dtMastShears, conversion);
                 return dtMastShears;
             }
             catch (Exception e)
@@ -502,14 +502,14 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadMaxMastDeflections()
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
             try
             {
                 reader.BaseStream.Seek(528, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastDeflections = new DataTable();
                 dtMastDeflections.TableName = "Maximum Deflections";
                 dtMastDeflections.Columns.Add("Elevation", typeof(float));
@@ -529,7 +529,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 0; i < 5; i++)
                         conversion[i] = FT_TO_M;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastDeflections, conversion);
+                ReadBinaryData(endRec, startRec, dtMastDeflections, conversion);
                 return dtMastDeflections;
             }
             catch (Exception e)
@@ -540,7 +540,7 @@ namespace DrawResultsDynamics.Model
         }
         public DataTable ReadIndivMastDeflections(int lc)
         {
-            int numLevels = 0;
+            int endRec = 0;
             int startRec;
             int ptr;
             float[] conversion = new float[5];//0 for elevation; 1,2,3,4
@@ -549,7 +549,7 @@ namespace DrawResultsDynamics.Model
                 ptr = GetLoadConditionPtr(lc);
                 reader.BaseStream.Seek((ptr + 10) * 80 + 36, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
-                numLevels = reader.ReadInt32();
+                endRec = reader.ReadInt32();
                 DataTable dtMastDeflections = new DataTable();
                 dtMastDeflections.TableName = "Deflections";
                 dtMastDeflections.Columns.Add("Elevation", typeof(float));
@@ -567,7 +567,7 @@ namespace DrawResultsDynamics.Model
                     for (int i = 0; i < 5; i++)
                         conversion[i] = FT_TO_M;
                 }
-                ReadBinaryData(numLevels, startRec, dtMastDeflections, conversion);
+                ReadBinaryData(endRec, startRec, dtMastDeflections, conversion);
                 return dtMastDeflections;
             }
             catch (Exception e)
@@ -682,14 +682,14 @@ namespace DrawResultsDynamics.Model
                 reader.BaseStream.Seek(480, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
                 numCols = reader.ReadInt32();
-                DataTable dtModeShapes = new DataTable();
+                DataTable dtNaturFreq = new DataTable();
                 for (int i = 1; i <= numCols; i++)
                 {
-                    dtModeShapes.Columns.Add("Mode" + i.ToString(), typeof(float));
+                    dtNaturFreq.Columns.Add("Mode" + i.ToString(), typeof(float));
                 }
                 // Frequencies do not depend on the length unit, so the factor is 1.
-                ReadModesInfo(startRec, numCols, dtModeShapes, 1);
-                return dtModeShapes;
+                ReadModesInfo(startRec, numCols, dtNaturFreq, 1);
+                return dtNaturFreq;
             }
             catch (Exception e)
             {
@@ -709,13 +709,13 @@ namespace DrawResultsDynamics.Model
                 reader.BaseStream.Seek((COMPMK + 9) * 80 + 48, SeekOrigin.Begin);
                 startRec = reader.ReadInt32();
                 numCols = reader.ReadInt32();
-                DataTable dtModeShapes = new DataTable();
+                DataTable dtNaturFreq = new DataTable();
                 for (int i = 1; i <= numCols; i++)
                 {
-                    dtModeShapes.Columns.Add("Mode" + i.ToString(), typeof(float));
+                    dtNaturFreq.Columns.Add("Mode" + i.ToString(), typeof(float));
                 }
-                ReadModesInfo(startRec, numCols, dtModeShapes, 1);
-                return dtModeShapes;
+                ReadModesInfo(startRec, numCols, dtNaturFreq, 1);
+                return dtNaturFreq;
             }
             catch (Exception e)
             {
